@@ -1,0 +1,38 @@
+using System.Collections.Generic;
+using System.Net;
+using System.Net.Http;
+using System.Web;
+using System.Web.Http;
+using MvcWriter.Models;
+using NDatabaseIO;
+
+namespace MvcWriter.Services
+{
+    public class WebAPIController : ApiController
+    {
+        public List<WriterModel> GetWriterData()
+        {
+            var dbio = NDatabaseIO.WriterData.ReadWriters();
+            var writers = dbio;
+            return writers;
+        }
+
+
+
+        /// <summary>
+        /// Just Update Writer
+        /// </summary>
+        /// <param name="model"></param>
+        /// <returns></returns>
+        public HttpResponseMessage UpdateWriterData(WriterModel model)
+        {
+            ServiceResult result = NDatabaseIO.WriterData.UpdateWriter(model.writerID, model);
+            if(string.IsNullOrEmpty(result.ErrorString))
+                 return Request.CreateResponse(HttpStatusCode.OK, model);
+            else
+            {
+                return Request.CreateResponse(HttpStatusCode.OK, new { UpdateResult=new { validationResult=new {errors= new string[]{result.ErrorString}}}});
+            }
+        }
+    }
+}
