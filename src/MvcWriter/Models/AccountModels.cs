@@ -1,4 +1,5 @@
 using System.ComponentModel.DataAnnotations;
+using System.ComponentModel.DataAnnotations.Schema;
 using System.Data.Entity;
 
 namespace MvcWriter.Models
@@ -11,6 +12,14 @@ namespace MvcWriter.Models
         }
 
         public DbSet<UserProfile> UserProfiles { get; set; }
+    }
+
+    [Table("UserProfile")]
+    public class UserProfile
+    {
+        [Key]
+        public int UserId { get; set; }
+        public string UserName { get; set; }
     }
 
     public class ExternalLogin

@@ -1,0 +1,1 @@
+<%@ Application Inherits="MvcWriter.MvcApplication" Language="C#" %>
