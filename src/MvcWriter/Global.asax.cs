@@ -20,6 +20,8 @@ namespace MvcWriter
             RouteConfig.RegisterRoutes(RouteTable.Routes);
             BundleConfig.RegisterBundles(System.Web.Optimization.BundleTable.Bundles);
             AuthConfig.RegisterAuth();
+            if (NDatabaseIO.WriterData.ReadWriters().Count == 0)
+                NDatabaseIO.WriterData.IntializeModel();
         }
     }
 }
