@@ -172,6 +172,12 @@ namespace NDatabaseIO
                     q.Descend("writerID").Constrain(WriterId).Equal();
                     var Writers = q.Execute<WriterModel>();
                     var Writer = Writers.GetFirst();
+                    if (Writer == null)
+                    {
+                        Result.Response = "Fail";
+                        Result.ErrorString = "Writer not found";
+                        return Result;
+                    }
                     Writer.Code = NewWriter.Code;
                     Writer.Name = NewWriter.Name;
                     Writer.State = NewWriter.State;

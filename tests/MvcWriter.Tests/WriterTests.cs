@@ -45,12 +45,14 @@ namespace MvcWriter.Tests
 
             var response = controller.UpdateWriterData(new WriterModel { writerID = 1002, Code = "NEW", Name = "Renamed", Zip = "10001" });
             var refused = controller.UpdateWriterData(new WriterModel { writerID = 1003, Code = "FNFCODE1" });
+            var missing = controller.UpdateWriterData(new WriterModel { writerID = 9999, Code = "OTHER" });
 
             Assert.Equal(HttpStatusCode.OK, response.StatusCode);
             var writer = WriterData.ReadWriters()[1];
             Assert.Equal("NEW Renamed 10001 False", string.Join(" ", writer.Code, writer.Name, writer.Zip, writer.IsActive));
             Assert.Equal(HttpStatusCode.OK, refused.StatusCode);
             Assert.Equal("{\"UpdateResult\":{\"validationResult\":{\"errors\":[\"Code assigned to some one\"]}}}", JsonConvert.SerializeObject(((ObjectContent)refused.Content).Value));
+            Assert.Equal("{\"UpdateResult\":{\"validationResult\":{\"errors\":[\"Writer not found\"]}}}", JsonConvert.SerializeObject(((ObjectContent)missing.Content).Value));
             Assert.Equal("1001:FNFCODE1:2,1002:NEW:2,1003:FACCode3:2", Codes());
         }
 
