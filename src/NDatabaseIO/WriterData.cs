@@ -155,7 +155,6 @@ namespace NDatabaseIO
 
         public static ServiceResult UpdateWriter(int WriterId, WriterModel NewWriter)
         {
-            NDatabase.Api.OID OID = null;
             ServiceResult Result = new ServiceResult();
             //Check if Code exist in list, then return false
             if (ReadWriters().Any(w => w.Code == NewWriter.Code && w.writerID != WriterId))
@@ -184,7 +183,7 @@ namespace NDatabaseIO
                     Writer.Zip = NewWriter.Zip;
                     Writer.IsActive = NewWriter.IsActive;
 
-                    OID = odb.Store(Writer);
+                    odb.Store(Writer);
                 }
             }
             return Result;

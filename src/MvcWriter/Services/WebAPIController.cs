@@ -12,9 +12,7 @@ namespace MvcWriter.Services
     {
         public List<WriterModel> GetWriterData()
         {
-            var dbio = NDatabaseIO.WriterData.ReadWriters();
-            var writers = dbio;
-            return writers;
+            return NDatabaseIO.WriterData.ReadWriters();
         }
 
 
