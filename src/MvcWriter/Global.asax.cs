@@ -21,7 +21,7 @@ namespace MvcWriter
             BundleConfig.RegisterBundles(System.Web.Optimization.BundleTable.Bundles);
             AuthConfig.RegisterAuth();
             if (NDatabaseIO.WriterData.ReadWriters().Count == 0)
-                NDatabaseIO.WriterData.IntializeModel();
+                NDatabaseIO.WriterData.InitializeModel();
         }
     }
 }

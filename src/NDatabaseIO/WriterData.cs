@@ -68,7 +68,7 @@ namespace NDatabaseIO
     {
         static int id = 1004;
         static string dbFileName = System.IO.Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, @"bin\Writer.db");
-        public static void IntializeModel()
+        public static void InitializeModel()
         {
             WriterModel x = new WriterModel();
             x.writerID = 1001;

@@ -27,7 +27,7 @@ namespace MvcWriter.Tests
         [Fact]
         public void TheSeedIsListedWithItsAgents()
         {
-            WriterData.IntializeModel();
+            WriterData.InitializeModel();
 
             var writers = new WebAPIController().GetWriterData();
 
@@ -38,7 +38,7 @@ namespace MvcWriter.Tests
         [Fact]
         public void UpdateStoresTheWriterUnlessAnotherHasItsCode()
         {
-            WriterData.IntializeModel();
+            WriterData.InitializeModel();
             var request = new HttpRequestMessage();
             request.SetConfiguration(new HttpConfiguration());
             var controller = new WebAPIController { Request = request };
@@ -68,7 +68,7 @@ namespace MvcWriter.Tests
         [Fact]
         public void DeleteRemovesOnlyThatWriter()
         {
-            WriterData.IntializeModel();
+            WriterData.InitializeModel();
 
             new WriterData().DeleteWriter(1002);
 
